@@ -19,7 +19,7 @@ public class PlainRotate : MonoBehaviour {
     void Awake() {
         lineRend = gameObject.GetComponent<LineRenderer>();
 
-        if (colorState == ColorState.all) {
+        if (colorState == ColorState.Random) {
             // Random.Range with ints excludes 8, so states 1 to 7 are picked.
             colorState = (ColorState)Random.Range(1, 8);
         }
