@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Restarts the level when two releases come within catchTime of each other, except while paused.
+/// Raises OnDoubleClick when two releases come within catchTime of each other, except while paused.
 /// </summary>
 public class DoubleClick : MonoBehaviour {
 
@@ -34,8 +34,8 @@ public class DoubleClick : MonoBehaviour {
 
         if (!isPaused && Input.GetButtonUp("Fire1")) {
             // Compared against release times, so 0.25 s spans release to release.
-            if ((Time.time - lastClickTime) < catchTime) {
-                GameManager.ReplayLevel();
+            if ((Time.time - lastClickTime) < catchTime && OnDoubleClick != null) {
+                OnDoubleClick();
             }
             // Updated on every release, so a third quick release counts as a second double tap.
             lastClickTime = Time.time;

@@ -259,6 +259,35 @@ public class MenuTests : GameTest {
         Assert.Equal("Hide", State(animator, "Show", "Hide"));
     }
 
+    [Fact]
+    public void DoubleTap_MakesTheMenuBallReact_AndRestartsALevel_ButNotLevelSelectionNorWhilePaused() {
+        Host.AddScene("LevelSelection", LevelSelection);
+        Boot("MainMenu");
+        void DoubleTap() {
+            Scenes.Run(0.3f);
+            Press(0, 9);
+            Release();
+            Press(0, 9);
+            Release();
+            Host.Frame(Scenes.FrameLength);
+        }
+        DoubleTap();
+        Assert.NotNull(State(Find<Animator>("PlayerFireBall"), "Happy", "Angry"));
+
+        foreach (var (scene, pause, restarts) in new[] { ("Level1_1", false, true), ("LevelSelection", false, false), ("Level1_1", true, false) }) {
+            GameManager.Instance.LoadLevel(scene);
+            Scenes.Run(0.04f);
+            var before = GameObject.Find(scene == "Level1_1" ? "Sola" : "Swipe");
+            if (pause) {
+                Escape();
+                Scenes.Run(0.4f);
+            }
+            DoubleTap();
+            Assert.Equal(scene, Application.loadedLevelName);
+            Assert.Equal(restarts, before == null);
+        }
+    }
+
     internal static LevelHintBubble Bubble(bool showOnStart) {
         var go = new GameObject("Hint");
         go.tag = "Dialogue";
