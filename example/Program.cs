@@ -50,3 +50,17 @@ Input.SetButton("Fire1", true);
 Scenes.Run(1.5f, Report);
 Input.SetButton("Fire1", false);
 Scenes.Run(15, Report);
+
+Console.WriteLine("         Options: music slider to 0.4, SFX slider to 0.6, then a new start");
+GameManager.Instance.LoadLevel("Options");
+Scenes.Run(0.04f, Report);
+var options = GameObject.Find("Options").GetComponent<Options>();
+options.MusicSlider.value = 0.4f;
+options.ChangeMusicSlider(options.MusicSlider);
+options.SFXSlider.value = 0.6f;
+options.ChangeSFXSlider(options.SFXSlider);
+UnityEngine.Object.Destroy(GameManager.Instance.gameObject);
+Application.LoadLevel("Splash");
+Scenes.Run(0.02f, Report);
+Console.WriteLine($"{Time.time,6:0.00}s  music volume {GameManager.Instance.MusicManager.GetComponent<AudioSource>().volume}, " +
+    $"SFX volume {GameManager.Instance.SoundManager.GetComponent<AudioSource>().volume}");

@@ -20,6 +20,7 @@ public static class Scenes {
         Host.AddScene("MainMenu", MainMenu);
         Host.AddScene("Level1_1", Level);
         Host.AddScene("Level1_2", null);
+        Host.AddScene("Options", Options);
     }
 
     /// <summary>Runs frames for the given seconds, calling each after every frame.</summary>
@@ -66,6 +67,13 @@ public static class Scenes {
         Child(canvas, "Panel").AddComponent<RectTransform>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("PauseMenu").AddComponent<PauseMenu>();
+    }
+
+    public static void Options() {
+        var options = new GameObject("Options").AddComponent<global::Options>();
+        options.MusicSlider = new GameObject("MusicSlider").AddComponent<Slider>();
+        options.SFXSlider = new GameObject("SFXSlider").AddComponent<Slider>();
+        options.ACToggle = new GameObject("ACToggle").AddComponent<Toggle>();
     }
 
     /// <summary>The game-manager object, with its sound, music and screen fader.</summary>

@@ -30,13 +30,12 @@ public class GameManager : MonoBehaviour {
 
             GameController.AdvancedControls = PlayerPrefs.GetInt("AdvancedControls", 0) == 1 ? true : false;
 
-            // PlayerPrefs ints store volume, so saved values can only be 0 or 1; -1 means none
-            // saved.
-            float fMusicVolume = PlayerPrefs.GetInt("MusicVolume", -1);
+            // Options saves the volumes as floats; -1 means none saved.
+            float fMusicVolume = PlayerPrefs.GetFloat("MusicVolume", -1);
             MusicManager.GetComponent<AudioSource>().volume = ((fMusicVolume == -1) ? 1.0f : fMusicVolume);
             MusicManager.MaxVolume = MusicManager.GetComponent<AudioSource>().volume;
 
-            float fSFXVolume = PlayerPrefs.GetInt("SFXVolume", -1);
+            float fSFXVolume = PlayerPrefs.GetFloat("SFXVolume", -1);
             SoundManager.GetComponent<AudioSource>().volume = ((fSFXVolume == -1) ? 0.25f : fSFXVolume);
         }
         else {

@@ -175,20 +175,22 @@ public class MenuTests : GameTest {
         }
     }
 
-    [Fact]
-    public void Options_SlidersSetAndSaveVolumes_ToggleSavesAdvancedControls_PopupsOpenAndClose() {
-        Boot();
-        var options = new GameObject("Options").AddComponent<Options>();
-        options.MusicSlider = new GameObject("Music").AddComponent<Slider>();
-        options.SFXSlider = new GameObject("SFX").AddComponent<Slider>();
-        options.ACToggle = new GameObject("AC").AddComponent<Toggle>();
-        Host.Frame(Scenes.FrameLength);
-        Assert.Equal(0.5f, options.SFXSlider.value);
+    // Opens the options and sets the music slider to 0.4 and the SFX one to 0.6.
+    static Options SetVolumes() {
+        Boot("Options");
+        var options = Find<Options>("Options");
+        Assert.Equal(Sound.volume * 2, options.SFXSlider.value);
 
         options.MusicSlider.value = 0.4f;
         options.ChangeMusicSlider(options.MusicSlider);
         options.SFXSlider.value = 0.6f;
         options.ChangeSFXSlider(options.SFXSlider);
+        return options;
+    }
+
+    [Fact]
+    public void Options_SlidersSetAndSaveVolumes_ToggleSavesAdvancedControls_PopupsOpenAndClose() {
+        var options = SetVolumes();
         Assert.Equal(0.4f, GameManager.Instance.MusicManager.MaxVolume);
         Assert.Equal(0.4f, PlayerPrefs.GetFloat("MusicVolume", -1));
         Assert.Equal(0.3f, Sound.volume);
@@ -206,6 +208,20 @@ public class MenuTests : GameTest {
         Assert.Null(GameObject.Find("Popup"));
         options.OpenPopup(popup);
         Assert.Same(popup, GameObject.Find("Popup"));
+    }
+
+    [Fact]
+    public void SavedVolumes_AreRestoredByTheGameManagerOfTheNextStart() {
+        Boot();
+        Assert.Equal(1f, Music.volume);
+        Assert.Equal(0.25f, Sound.volume);
+        SetVolumes();
+
+        Object.Destroy(GameManager.Instance.gameObject);
+        Boot();
+        Assert.Equal(0.4f, Music.volume);
+        Assert.Equal(0.4f, GameManager.Instance.MusicManager.MaxVolume);
+        Assert.Equal(0.3f, Sound.volume);
     }
 
     [Fact]
