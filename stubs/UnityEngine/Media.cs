@@ -41,7 +41,7 @@ namespace UnityEngine {
     }
 
     public class LineRenderer : Component {
-        public Color startColor, endColor;
+        Color startColor, endColor;
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 

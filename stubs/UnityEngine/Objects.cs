@@ -16,7 +16,6 @@ namespace UnityEngine {
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         internal Object Clone() { return (Object)MemberwiseClone(); }
 
@@ -134,7 +133,7 @@ namespace UnityEngine {
 
     public class Transform : Component {
         public Vector3 localPosition;
-        public Transform parent { get; internal set; }
+        internal Transform parent { get; set; }
         internal List<Transform> children = new List<Transform>();
 
         // World position: the parent's plus the local one; no rotation or scale.

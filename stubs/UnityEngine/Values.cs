@@ -14,7 +14,6 @@ namespace UnityEngine {
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public override string ToString() { return $"({x:0.##}, {y:0.##})"; }
     }
 
     public struct Vector3 {
@@ -29,7 +28,6 @@ namespace UnityEngine {
         public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 0 ? v / m : zero; }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Lerp(0, 1, t); }
-        public override string ToString() { return $"({x:0.##}, {y:0.##}, {z:0.##})"; }
     }
 
     public struct Quaternion {
@@ -45,7 +43,6 @@ namespace UnityEngine {
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0, 1); } }
-        public override string ToString() { return $"RGBA({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})"; }
     }
 
     public struct Rect {
