@@ -81,7 +81,7 @@ namespace UnityEngine {
         }
 
         static IEnumerable<MonoBehaviour> Running() {
-            return Behaviours().Where(b => b.enabled && b.gameObject.active);
+            return GameObject.Active<MonoBehaviour>().Where(b => b.enabled);
         }
 
         /// <summary>Calls the script's own method of that name, whatever its access, the most derived first.</summary>

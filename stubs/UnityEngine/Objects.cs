@@ -106,6 +106,9 @@ namespace UnityEngine {
             if (active) Awake();
         }
 
+        /// <summary>The components of that type on every active object, as they stand now.</summary>
+        internal static List<T> Active<T>() { return all.Where(g => g.active).SelectMany(g => g.components.OfType<T>()).ToList(); }
+
         public static GameObject Find(string name) { return all.FirstOrDefault(g => g.active && g.name == name); }
         public static GameObject FindGameObjectWithTag(string tag) { return all.FirstOrDefault(g => g.active && g.tag == tag); }
     }

@@ -45,7 +45,7 @@ namespace UnityEngine {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         static List<Collider2D> Colliders() {
-            return GameObject.all.Where(g => g.active).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            return GameObject.Active<Collider2D>().Where(c => c.enabled).ToList();
         }
 
         static float Radius(Collider2D c) { return (c as CircleCollider2D)?.radius ?? 0; }
@@ -82,7 +82,7 @@ namespace UnityEngine {
 
         // Moves the bodies, then tells the scripts of each pair that touches.
         internal static void Step(float dt) {
-            foreach (var body in GameObject.all.Where(g => g.active).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList()) {
+            foreach (var body in GameObject.Active<Rigidbody2D>()) {
                 body.velocity += body.force * dt;
                 body.force = Vector2.zero;
                 body.transform.position += (Vector3)(body.velocity * dt);

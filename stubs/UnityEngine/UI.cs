@@ -48,7 +48,7 @@ namespace UnityEngine.EventSystems {
 
         /// <summary>The enabled event system in the scene.</summary>
         public static EventSystem current {
-            get { return GameObject.all.Where(g => g.active).SelectMany(g => g.components.OfType<EventSystem>()).FirstOrDefault(e => e.enabled); }
+            get { return GameObject.Active<EventSystem>().FirstOrDefault(e => e.enabled); }
         }
 
         public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
