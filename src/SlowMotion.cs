@@ -28,18 +28,18 @@ public class SlowMotion : MonoBehaviour {
 
         Overlapped = Physics2D.OverlapCircleAll(transform.position, radius, layerMask);
 
-        foreach (var opals in Overlapped) {
+        foreach (var other in Overlapped) {
 
             // Only a ball whose colour matches this goal triggers it.
-            if (opals.gameObject.tag == "Player" && opals.gameObject.GetComponent<GameController>().colorState == gameObject.GetComponent<WormholeGoal>().colorState) {
+            if (other.gameObject.tag == "Player" && other.gameObject.GetComponent<GameController>().colorState == gameObject.GetComponent<WormholeGoal>().colorState) {
                 isPlayerFound = true;
                 // Casts ahead by one second of the current velocity.
-                lineHit = Physics2D.Linecast(opals.gameObject.transform.position, new Vector2(opals.gameObject.transform.position.x, opals.gameObject.transform.position.y) + opals.gameObject.GetComponent<Rigidbody2D>().velocity);
+                lineHit = Physics2D.Linecast(other.gameObject.transform.position, new Vector2(other.gameObject.transform.position.x, other.gameObject.transform.position.y) + other.gameObject.GetComponent<Rigidbody2D>().velocity);
                
                 // isSlowMotion keeps the speed from being cut again on later frames.
                 if (lineHit.collider && lineHit.collider.tag == "WormHoleEnd" && !isSlowMotion) {
-                    tempVelocity = opals.GetComponent<Rigidbody2D>().velocity;
-                    opals.GetComponent<Rigidbody2D>().velocity = opals.GetComponent<Rigidbody2D>().velocity / 10;
+                    tempVelocity = other.GetComponent<Rigidbody2D>().velocity;
+                    other.GetComponent<Rigidbody2D>().velocity = other.GetComponent<Rigidbody2D>().velocity / 10;
                     isSlowMotion = true;
                 }
             }
