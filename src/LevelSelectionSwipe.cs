@@ -8,9 +8,9 @@ public class LevelSelectionSwipe : MonoBehaviour{
     /// Scrollbar values to snap to, one per page, in swipe order.
     /// </summary>
     public float[] checkpoints;
-    private Scrollbar rect;
+    private Scrollbar scrollbar;
     private float finalVal;
-    private int finalInt;
+    private int finalIndex;
     /// <summary>
     /// A release closer than this to the last snapped value counts as no swipe and snaps back.
     /// </summary>
@@ -28,26 +28,26 @@ public class LevelSelectionSwipe : MonoBehaviour{
     /// </summary>
     public void OnPointerUP (GameObject obj)
     {
-        rect = obj.GetComponent<Scrollbar>();
+        scrollbar = obj.GetComponent<Scrollbar>();
         //If the difference between the current scrollbar value is greater than some arbitrary distance
-        if(Mathf.Abs(rect.value - finalVal) > dist)
+        if(Mathf.Abs(scrollbar.value - finalVal) > dist)
         {
-            //If the swipe direction is positive and finalInt is within the bounds of the checkpoints array
-            if(rect.value - finalVal > 0 && finalInt < checkpoints.Length - 1)
+            //If the swipe direction is positive and finalIndex is within the bounds of the checkpoints array
+            if(scrollbar.value - finalVal > 0 && finalIndex < checkpoints.Length - 1)
             {
-                // Bounds check above keeps finalInt inside checkpoints.
-                finalInt += 1;
+                // Bounds check above keeps finalIndex inside checkpoints.
+                finalIndex += 1;
             }
-            //Say I swiped in the negative direction AND finalint is greater than 0     
-            else if(rect.value - finalVal < 0 && finalInt > 0)
+            //Say I swiped in the negative direction AND finalIndex is greater than 0     
+            else if(scrollbar.value - finalVal < 0 && finalIndex > 0)
 
             {
-                finalInt -= 1;
+                finalIndex -= 1;
             }
         }
 
         //This is our final destination we will go towards
-        finalVal = checkpoints[finalInt];
+        finalVal = checkpoints[finalIndex];
 
         //Go towards that destination
         StartCoroutine("ChangeRect");
@@ -59,31 +59,31 @@ public class LevelSelectionSwipe : MonoBehaviour{
     /// </summary>
     IEnumerator ChangeRect()
     {
-        if (rect.value < finalVal)
+        if (scrollbar.value < finalVal)
         {
             // do-while runs at least one frame even when already at the target, then the clamp
             // corrects it.
             do
             {
                 //Go up over time
-				rect.value += (1f) * Time.deltaTime;
+				scrollbar.value += (1f) * Time.deltaTime;
                 yield return null;
             }
-            while (rect.value < finalVal);
+            while (scrollbar.value < finalVal);
             //Set it to stop exactly at the end
             //The primary reason fore doing this is because OnPointerUp only performs finite change
-            rect.value = finalVal;
+            scrollbar.value = finalVal;
         }
         else
         {
             do
             {
                 //Go down over time
-                rect.value -= (1f) * Time.deltaTime;
+                scrollbar.value -= (1f) * Time.deltaTime;
                 yield return null;
             }
-            while (rect.value > finalVal);
-            rect.value = finalVal;
+            while (scrollbar.value > finalVal);
+            scrollbar.value = finalVal;
         }
     }
     
