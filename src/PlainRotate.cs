@@ -20,8 +20,8 @@ public class PlainRotate : MonoBehaviour {
         lineRend = gameObject.GetComponent<LineRenderer>();
 
         if (colorState == ColorState.Random) {
-            // Random.Range with ints excludes 8, so states 1 to 7 are picked.
-            colorState = (ColorState)Random.Range(1, 8);
+            // Random.Range with ints excludes the upper bound, so Red to Violet are picked.
+            colorState = (ColorState)Random.Range((int)ColorState.Red, (int)ColorState.Violet + 1);
         }
 
         if (colorState == ColorState.White) {
@@ -51,8 +51,8 @@ public class PlainRotate : MonoBehaviour {
                 other.gameObject.GetComponent<GameController>().ChangeColor(colorState);
             }
 
-            // Moves one state on per hit and stops at 7.
-            if (isColorChange && (int)colorState < 7) {
+            // Moves one state on per hit and stops at Violet.
+            if (isColorChange && colorState < ColorState.Violet) {
                 colorState = (ColorState)((int)colorState + 1);
             }
         }
