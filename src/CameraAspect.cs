@@ -8,7 +8,7 @@ public class CameraAspect : MonoBehaviour {
     private Camera myCam;
 
     void Start() {
-        windowaspect = (float)Screen.width / (float)Screen.height;
+        windowaspect = (float)Screen.width / Screen.height;
         // Above 1 the window is wider than the target, so columns are trimmed; below 1 rows are
         // trimmed.
         scaleheight = windowaspect / targetaspect;

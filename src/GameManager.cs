@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour {
             Instance.MusicManager.Play(0);
             DontDestroyOnLoad(gameObject);
 
-            GameController.AdvancedControls = PlayerPrefs.GetInt("AdvancedControls", 0) == 1 ? true : false;
+            GameController.AdvancedControls = PlayerPrefs.GetInt("AdvancedControls", 0) == 1;
 
             // Options saves the volumes as floats; -1 means none saved.
             float fMusicVolume = PlayerPrefs.GetFloat("MusicVolume", -1);
