@@ -3,7 +3,8 @@ using UnityEngine;
 public class BackButton : MonoBehaviour {
 
     /// <summary>
-    /// Set by GameManager.LoadLevel; empty means escape goes to MainMenu.
+    /// Set by GameManager.LoadLevel and cleared once escape goes back to it; empty means escape goes
+    /// to MainMenu.
     /// </summary>
     public static string LastLevelName;
 
@@ -19,6 +20,7 @@ public class BackButton : MonoBehaviour {
             }
             else {
                 Application.LoadLevel(BackButton.LastLevelName);
+                BackButton.LastLevelName = null;
             }
         }
     }

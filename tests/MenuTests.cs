@@ -82,6 +82,17 @@ public class MenuTests : GameTest {
             Escape();
             Assert.Equal(expected, Application.loadedLevelName);
         }
+
+        // Back from a scene entered through another, then back again, reaches the main menu.
+        Host.AddScene("G1Intro", () => new GameObject("Back").AddComponent<BackButton>());
+        foreach (var scene in new[] { "MainMenu", "Credits", "G1Intro" }) {
+            GameManager.Instance.LoadLevel(scene);
+            Host.Frame(Scenes.FrameLength);
+        }
+        foreach (var expected in new[] { "Credits", "MainMenu" }) {
+            Escape();
+            Assert.Equal(expected, Application.loadedLevelName);
+        }
     }
 
     [Fact]
