@@ -28,7 +28,8 @@ public class LevelHintBubble : MonoBehaviour {
             if (AnimRef.GetCurrentAnimatorStateInfo(0).IsName("Hidden") || AnimRef.GetCurrentAnimatorStateInfo(0).IsName("Hide")) {
                 AnimRef.SetTrigger("Show");
                 TextMeshRef.text = HintString;
-                // Hides by itself after six seconds.
+                // Hides by itself after six seconds, dropping an earlier hint's pending hide.
+                CancelInvoke("Hide");
                 Invoke("Hide", 6.0f);
             }
             else {

@@ -127,10 +127,14 @@ namespace UnityEngine {
 
     public class MonoBehaviour : Behaviour {
         public void Invoke(string methodName, float time) { Host.invokes.Add((this, methodName, Time.time + time)); }
+        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
         public void StartCoroutine(IEnumerator routine) { Host.StartCoroutine(this, routine, null); }
         public void StartCoroutine(string methodName) { Host.StartCoroutine(this, (IEnumerator)Host.Send(this, methodName), methodName); }
         public void StopCoroutine(string methodName) {
             foreach (var r in Host.routines.Where(r => r.owner == this && r.name == methodName)) r.stopped = true;
+        }
+        public void StopAllCoroutines() {
+            foreach (var r in Host.routines.Where(r => r.owner == this)) r.stopped = true;
         }
     }
 
