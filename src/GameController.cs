@@ -58,6 +58,10 @@ public class GameController : MonoBehaviour {
     }
 
     private void Played() {
+        // A pause cancelled before it took effect stored no velocity to restore.
+        if (!isPaused) {
+            return;
+        }
         isPaused = false;
         GetComponent<Rigidbody2D>().velocity = pauseVelocity;
     }

@@ -73,6 +73,8 @@ public class PauseMenu : MonoBehaviour {
 		// pause.
 		EventSystem.current.SetSelectedGameObject(null);
 		GameManager.Instance.SoundManager.Play(8);//play sound
+		// Stops a pause still waiting in WaitForFade and the slide-in, if Escape came back quickly.
+		StopAllCoroutines();
 		Fader.StartScene();
 		StartCoroutine(MoveUIOut());
 		isPaused = !isPaused;
