@@ -62,6 +62,7 @@ public class GameManager : MonoBehaviour {
         if (Application.loadedLevelName != CurrentLevelName) {
             CurrentLevelName = Application.loadedLevelName;
             DoubleClick = GetComponent<DoubleClick>();
+            DoubleClick.OnDoubleClick -= ReplayLevel;
             DoubleClick.OnDoubleClick += ReplayLevel;
             StartScene();
         }
